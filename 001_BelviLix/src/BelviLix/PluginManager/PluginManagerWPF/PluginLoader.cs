@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using BelviLix.PluginManager.PluginManagerWPF.Models;
+using System.IO;
+using System;
+using System.Linq;
+
+namespace BelviLix.PluginManager.PluginManagerWPF
+{
+    /// <summary>
+    /// Platform specific plugin loaders
+    /// </summary>
+    public abstract class PluginLoader
+    {
+        /// <summary>
+        /// Load plugin
+        /// </summary>
+        /// <param name="pluginName"></param>
+        /// <param name="pluginStatus"></param>
+        /// <returns></returns>
+        public abstract bool LoadPlugin(string pluginName, SettingsStorage.PluginStatus pluginStatus);
+
+        /// <summary>
+        /// Install existing plugin packet
+        /// </summary>
+        /// <param name="pluginPath"></param>
+        /// <returns></returns>
+        public SettingsStorage.ErrorCodes InstallPlugin(string pluginPath)
+        {
+            var errorCodes = SettingsStorage.ErrorCodes.ERROR_SUCCESS;
+
+            // Extract needed packages
+            var cadPluginPacks = this.ExtractZip(pluginPath);
+
+            foreach (var cadPluginPath in cadPluginPacks)
+            {
+                if (!File.Exists(cadPluginPath))
+                {
+                    throw new FileNotFoundException();
+                }
+
+                var proc = new ProcessStartInfo();
+
+                if (Path.GetExtension(cadPluginPath).ToLower() == ".exe")
+                {
+                    proc.FileName = cadPluginPath;
+                }
+                else
+                {
+                    proc.FileName = "msiexec.exe";
+                    proc.Arguments = "/i \"" + cadPluginPath + "\"";
+                }
+
+                using (var process = Process.Start(proc))
+                {
+                    process.WaitForExit(240000);
+
+                    if (process.HasExited)
+                    {
+                        if (process.ExitCode != 0)
+                        {
+                            errorCodes = SettingsStorage.ErrorCodes.ERROR_FAULT;
+
+                            if (process.ExitCode == 1602)
+                            {
+                                errorCodes = SettingsStorage.ErrorCodes.ERROR_INSTALL_USEREXIT;
+                            }
+                            else if (process.ExitCode == 3010)
+                            {
+                                errorCodes = SettingsStorage.ErrorCodes.ERROR_SUCCESS_REBOOT_REQUIRED;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        try
+                        {
+                            process.Kill();
+                        }
+                        catch
+                        {
+
+                        }
+                        finally
+                        {
+                            errorCodes = SettingsStorage.ErrorCodes.ERROR_FAULT;
+                        }
+                    }
+                }
+
+                this.DeletePacket(cadPluginPath);
+            }
+
+            this.DeletePacket(pluginPath);
+
+            return errorCodes;
+        }
+
+        /// <summary>
+        /// Extracts from zip needed packages.
+        /// </summary>
+        /// <param name="pluginPath"></param>
+        /// <returns></returns>
+        private List<string> ExtractZip(string pluginPath)
+        {
+            var msiPacks = new List<string>();
+
+            if (!File.Exists(pluginPath))
+            {
+                throw new FileNotFoundException();
+            }
+
+            if (Path.GetExtension(pluginPath).ToLower() == ".zip")
+            {
+                string tempPath = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString();
+
+                if (!System.IO.Directory.Exists(tempPath))
+                {
+                    System.IO.Directory.CreateDirectory(tempPath);
+                }
+
+                Shell32.Shell shell =
+                    (Shell32.Shell)Activator.CreateInstance(System.Runtime.InteropServices.Marshal
+                        .GetTypeFromCLSID(new Guid("13709620-C279-11CE-A49E-444553540000")));
+                Shell32.Folder destinationFolder = shell.NameSpace(tempPath);
+                Shell32.Folder sourceFile = shell.NameSpace(pluginPath);
+
+                foreach (var file in sourceFile.Items())
+                {
+                    destinationFolder.CopyHere(file, 20);
+                }
+
+                // Remove whitespaces from directory
+                DirectoryInfo di = new DirectoryInfo(tempPath);
+                FileInfo[] lstFiles = di.GetFiles();
+
+                foreach (var file in lstFiles)
+                {
+                    File.Move(file.FullName, file.FullName.ToString().Replace(" ", "_"));
+                }
+
+                msiPacks = Directory.GetFiles(tempPath).Where(x => Path.GetExtension(x).ToLower() == ".msi" || Path.GetExtension(x).ToLower() == ".exe").ToList();
+            }
+            else
+            {
+                msiPacks.Add(pluginPath);
+            }
+
+            return msiPacks;
+        }
+
+        /// <summary>
+        /// Removes plugin packet
+        /// </summary>
+        /// <param name="pluginPath"></param>
+        /// <returns></returns>
+        private bool DeletePacket(string pluginPath)
+        {
+            try
+            {
+                if (File.Exists(pluginPath))
+                {
+                    File.Delete(pluginPath);
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using BelviLix.PluginManager.PluginManagerWPF;
+using BelviLix.PluginManager.PluginManagerWPF.Models;
+
+namespace BelviLix.PluginManager.PluginManagerWPF
+{
+    public class SettingsPluginMgr
+    {
+        public static Models.SettingsStorage.Platform Platform { get; set; }
+
+        public static Models.SettingsStorage.Issue Issue { get; set; }
+
+        public static string PlatformVersion { get; set; }
+
+        public static string BelviLixVersion { get; set; }
+    }
+}
