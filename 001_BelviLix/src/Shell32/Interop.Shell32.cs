@@ -1,6 +1,15 @@
 namespace Shell32
 {
     [global::System.Runtime.InteropServices.ComImportAttribute()]
+    [global::System.Runtime.InteropServices.GuidAttribute("286E6F1B-7113-4355-9562-96B7E9D64C54")]
+    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
+    public interface Shell
+    {
+        [global::System.Runtime.InteropServices.DispIdAttribute(1610743810)]
+        [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Interface)]
+        Shell32.Folder NameSpace([global::System.Runtime.InteropServices.InAttribute()] [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object vDir);
+    }
+    [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.GuidAttribute("BBCBDE60-C3FF-11CE-8350-444553540000")]
     [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     [global::System.Reflection.DefaultMemberAttribute("Title")]
