@@ -7,7 +7,6 @@ using System.Windows;
 using Microsoft.Win32;
 using Brarania.Application.ViewModels;
 using Brarania.BusinessLayerEntities;
-using Brarania.BusinessLayerLogic;
 
 namespace Brarania.AddinApplication
 {

@@ -1,7 +1,6 @@
 using Autodesk.AutoCAD.Windows;
 using System;
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.EditorInput;
 using System.Windows.Input;
 using System.Windows;
 using Brarania.Application.ViewModels;

@@ -1,0 +1,9 @@
+namespace Brarania.Application.ViewModels
+{
+    /// <summary>
+    /// View model of the electric device tab
+    /// </summary>
+    public class ElectricProductViewModel
+    {
+    }
+}
