@@ -9,8 +9,6 @@ namespace BelviLix.Plugins.Updater.Forms
     /// </summary>
     public class McrUpdateDialog : Form
     {
-        private System.ComponentModel.IContainer components = null;
-
         private System.Windows.Forms.Label labelInstallNow;
         private System.Windows.Forms.Label labelInstallLater;
         private System.Windows.Forms.Button buttonInstallNow;
@@ -39,19 +37,6 @@ namespace BelviLix.Plugins.Updater.Forms
         private void buttonInstallLater_Click(object sender, EventArgs e)
         {
             IsInstallNow = false;
-        }
-
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         #region Windows Form Designer generated code

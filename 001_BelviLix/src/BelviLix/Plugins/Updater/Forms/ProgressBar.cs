@@ -7,8 +7,6 @@ namespace BelviLix.Plugins.Updater.Forms
     /// </summary>
     public class ProgressBar : Form
     {
-        private System.ComponentModel.IContainer components = null;
-
         private System.Windows.Forms.Label labelMessage;
         private System.Windows.Forms.ProgressBar progressBar;
 
@@ -17,19 +15,6 @@ namespace BelviLix.Plugins.Updater.Forms
             InitializeComponent();
             Text = title;
             labelMessage.Text = message;
-        }
-
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         #region Windows Form Designer generated code

@@ -7,8 +7,6 @@ namespace BelviLix.Plugins.Updater.Forms
     /// </summary>
     public class PromptDialog : Form
     {
-        private System.ComponentModel.IContainer components = null;
-
         private System.Windows.Forms.Label labelMessage;
         private System.Windows.Forms.Button buttonOk;
         private System.Windows.Forms.Button buttonCancel;
@@ -19,19 +17,6 @@ namespace BelviLix.Plugins.Updater.Forms
             labelMessage.Text = message;
             buttonOk.Text = okText;
             buttonCancel.Text = cancelText;
-        }
-
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         #region Windows Form Designer generated code
