@@ -50,7 +50,7 @@ namespace BelviLix.Tests
             }
             finally
             {
-                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Brarania", false);
+                Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Brarania\Brarania BelviLix plugin", true).DeleteValue("UserType");
             }
         }
     }

@@ -15,22 +15,16 @@ namespace BelviLix.Tests
             Assert.Equal(0, updater.Check(false));
         }
 
-        [Theory]
-        [InlineData("NewVersionAvailableExe")]
-        [InlineData("InstallPromptExe")]
-        [InlineData("Ok")]
-        [InlineData("Cancel")]
-        [InlineData("UpdaterExe")]
-        [InlineData("DownloaderExe")]
-        [InlineData("UpdatingExe")]
-        [InlineData("DownloadingExe")]
-        [InlineData("InstallNowAcaExe")]
-        [InlineData("InstallLaterExe")]
-        public void ResourcesHoldTheTextsThatTheExeUpdateAsks(string name)
+        [Fact]
+        public void ResourcesHoldTheTextsThatTheExeUpdateAsks()
         {
             var resources = new ResourceManager("BelviLix.Plugins.Updater.Properties.Resources", typeof(PluginUpdater).Assembly);
 
-            Assert.False(string.IsNullOrEmpty(resources.GetString(name)));
+            foreach (var name in new[] { "NewVersionAvailableExe", "InstallPromptExe", "Ok", "Cancel", "UpdaterExe", "DownloaderExe",
+                "UpdatingExe", "DownloadingExe", "InstallNowAcaExe", "InstallLaterExe" })
+            {
+                Assert.False(string.IsNullOrEmpty(resources.GetString(name)), name);
+            }
         }
     }
 }
