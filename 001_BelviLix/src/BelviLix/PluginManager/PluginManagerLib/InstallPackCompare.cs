@@ -22,11 +22,11 @@ namespace BelviLix.PluginManager.PluginManagerLib
 
         public IList<string> Disciplines { get; set; }
 
-        public IList<InstallPack> InstalledPlugins { get; private set; } = new List<InstallPack>();
+        public IList<InstallPack> InstalledPlugins { get; private set; }
 
-        public IList<InstallPack> UpdatedPlugins { get; private set; } = new List<InstallPack>();
+        public IList<InstallPack> UpdatedPlugins { get; private set; }
 
-        public IList<InstallPack> AvailablePlugins { get; private set; } = new List<InstallPack>();
+        public IList<InstallPack> AvailablePlugins { get; private set; }
 
         public void CheckPlugins()
         {
