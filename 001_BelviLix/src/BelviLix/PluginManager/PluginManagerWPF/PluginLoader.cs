@@ -130,13 +130,20 @@ namespace BelviLix.PluginManager.PluginManagerWPF
                     destinationFolder.CopyHere(file, 20);
                 }
 
-                // Remove whitespaces from directory
+                // The shell copies in the background: wait until every item stands whole in the directory
+                while (destinationFolder.Items().Cast<object>().Count() < sourceFile.Items().Cast<object>().Count()
+                    || new DirectoryInfo(tempPath).GetFiles().Any(BelviLix.PluginManager.PluginManagerLib.Utility.IsFileLocked))
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+
+                // Remove whitespaces from the file names in the directory
                 DirectoryInfo di = new DirectoryInfo(tempPath);
                 FileInfo[] lstFiles = di.GetFiles();
 
                 foreach (var file in lstFiles)
                 {
-                    File.Move(file.FullName, file.FullName.ToString().Replace(" ", "_"));
+                    File.Move(file.FullName, Path.Combine(file.DirectoryName, file.Name.Replace(" ", "_")));
                 }
 
                 msiPacks = Directory.GetFiles(tempPath).Where(x => Path.GetExtension(x).ToLower() == ".msi" || Path.GetExtension(x).ToLower() == ".exe").ToList();
