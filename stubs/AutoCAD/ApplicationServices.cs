@@ -1,5 +1,6 @@
 // Stand-in for AutoCAD, a host program that can't be had here: the drawings that the plug-in
-// sends commands to. There is one open drawing; a command sent to it is written to the console.
+// sends commands to. There is one open drawing, or none once it is set to null; a command sent to
+// it is written to the console.
 using System;
 
 namespace Autodesk.AutoCAD.ApplicationServices
@@ -23,7 +24,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
     /// </summary>
     public class DocumentCollection
     {
-        public Document MdiActiveDocument { get; } = new Document();
+        public Document MdiActiveDocument { get; set; } = new Document();
     }
 }
 

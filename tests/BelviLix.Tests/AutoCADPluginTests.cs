@@ -13,6 +13,8 @@ namespace BelviLix.Tests
         [Fact]
         public void ANamedRibbonButtonSendsItsCommandToTheActiveDrawing()
         {
+            var drawings = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
+            var drawing = drawings.MdiActiveDocument;
             var handler = new AutoCADCommandHandler();
             var button = new RibbonButton { Name = "Brarania", CommandParameter = "BRARANIA" };
             var console = Console.Out;
@@ -23,10 +25,13 @@ namespace BelviLix.Tests
             try
             {
                 handler.Execute(button);
+                drawings.MdiActiveDocument = null;
+                handler.Execute(button);
             }
             finally
             {
                 Console.SetOut(console);
+                drawings.MdiActiveDocument = drawing;
             }
 
             Assert.Equal("Command: BRARANIA " + Environment.NewLine, sent.ToString());

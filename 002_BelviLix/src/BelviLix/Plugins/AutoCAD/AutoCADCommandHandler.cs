@@ -52,7 +52,7 @@ namespace BelviLix.Plugins.AutoCAD
         public void Execute(object parameter)
         {
             Document acDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            if (parameter is Autodesk.Windows.RibbonButton)
+            if (acDoc != null && parameter is Autodesk.Windows.RibbonButton)
             {
                 Autodesk.Windows.RibbonButton commandButton = parameter as Autodesk.Windows.RibbonButton;
                 // The trailing space acts as Enter so the command runs immediately. The string is
