@@ -99,7 +99,10 @@ namespace BelviLix.Plugins.Updater
                 }
             }
 
-            downloader.Download(model.PluginLocalizInstallPack, this.SettingsStorage.PluginInstallPath, false);
+            if (!downloader.Download(model.PluginLocalizInstallPack, this.SettingsStorage.PluginInstallPath, false))
+            {
+                return 0;
+            }
 
             var downloaded = new DownloadedDialog(this.platform, this.pluginName);
 
