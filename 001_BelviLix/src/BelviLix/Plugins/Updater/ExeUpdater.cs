@@ -33,11 +33,10 @@ namespace BelviLix.Plugins.Updater
 
             var autocadDLLLocked = false;
             var revitDLLLocked = false;
-            if (File.Exists(autocadDLL) && File.Exists(revitDLL))
-            {
+            if (File.Exists(autocadDLL))
                 autocadDLLLocked = Utility.IsFileLocked(new FileInfo(autocadDLL));
+            if (File.Exists(revitDLL))
                 revitDLLLocked = Utility.IsFileLocked(new FileInfo(revitDLL));
-            }
 
             if (autocadDLLLocked)
             {
@@ -114,7 +113,7 @@ namespace BelviLix.Plugins.Updater
             worker.DoWork += (s, ea) =>
             {
                 success = downloader.Download(model.PluginLocalizInstallPack,
-                        downloadPath, true);
+                        downloadPath, false);
                 if (success)
                 {
                     if (installNow)
@@ -122,7 +121,7 @@ namespace BelviLix.Plugins.Updater
                     else
                     {
                         if (Directory.Exists(downloadPath))
-                            Process.Start("explorer.exe", "/select," + String.Format("{0}", downloader.FilePath));
+                            Process.Start("explorer.exe", "/select," + String.Format("\"{0}\"", downloader.FilePath));
                     }
                 }
             };
@@ -132,6 +131,8 @@ namespace BelviLix.Plugins.Updater
                 {
                     progressBar.Close();
                 }
+                if (e.Error != null)
+                    MessageBox.Show(e.Error.Message, actionType);
             };
             worker.RunWorkerAsync();
             progressBar.ShowDialog();
