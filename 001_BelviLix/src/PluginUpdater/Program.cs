@@ -32,7 +32,7 @@ namespace PluginUpdater
                     return -10;
                 }
 
-                var platform = args[0];
+                var platform = args[0].ToLower();
                 var pluginName = args[1];
                 var pluginGuid = args[2];
 
