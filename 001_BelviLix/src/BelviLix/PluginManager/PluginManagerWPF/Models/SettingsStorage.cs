@@ -296,6 +296,10 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
             {
                 return null;
             }
+            finally
+            {
+                r2.Close();
+            }
         }
 
         /// <summary>
@@ -310,8 +314,10 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
             try
             {
                 var r1 = this.baseRegistryKey;
-                var r2 = r1.CreateSubKey(subKey);
-                r2.SetValue(keyName, value);
+                using (var r2 = r1.CreateSubKey(subKey))
+                {
+                    r2.SetValue(keyName, value);
+                }
                 return true;
             }
             catch (Exception)
