@@ -27,21 +27,21 @@ namespace BelviLix.Plugins.Updater
             switch (platform)
             {
                 case "mcaca":
-                    BelviLix.PluginManager.PluginManagerWPF.SettingsPluginMgr.Platform = BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage.Platform.MCACA;
-                    BelviLix.PluginManager.PluginManagerWPF.SettingsPluginMgr.Issue = BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage.Issue.Plugins;
+                    SettingsPluginMgr.Platform = SettingsStorage.Platform.MCACA;
+                    SettingsPluginMgr.Issue = SettingsStorage.Issue.Plugins;
                     break;
                 case "mcrev":
-                    BelviLix.PluginManager.PluginManagerWPF.SettingsPluginMgr.Platform = BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage.Platform.MCREV;
-                    BelviLix.PluginManager.PluginManagerWPF.SettingsPluginMgr.Issue = BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage.Issue.Plugins;
+                    SettingsPluginMgr.Platform = SettingsStorage.Platform.MCREV;
+                    SettingsPluginMgr.Issue = SettingsStorage.Issue.Plugins;
                     break;
                 case "exe":
-                    BelviLix.PluginManager.PluginManagerWPF.SettingsPluginMgr.Platform = BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage.Platform.EXE;
-                    BelviLix.PluginManager.PluginManagerWPF.SettingsPluginMgr.Issue = BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage.Issue.Plugins;
+                    SettingsPluginMgr.Platform = SettingsStorage.Platform.EXE;
+                    SettingsPluginMgr.Issue = SettingsStorage.Issue.Plugins;
                     break;
             }
 
-            pluginUpdates = new BelviLix.PluginManager.PluginManagerWPF.Models.PluginUpdates();
-            this.SettingsStorage = new BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage();
+            pluginUpdates = new PluginUpdates();
+            this.SettingsStorage = new SettingsStorage();
         }
 
         public SettingsStorage SettingsStorage { get; set; }
@@ -56,8 +56,7 @@ namespace BelviLix.Plugins.Updater
             pluginUpdates.SetProgramAndReadLocations(isExe ? "mcaca" : platform);
             pluginUpdates.CheckPluginUpdates();
 
-            BelviLix.PluginManager.PluginManagerWPF.Models.PluginLocalizDisplayModel update =
-                this.pluginUpdates.AllPluginDisplayList.Find(p => p.PreviousInstallGuid != null && p.PreviousInstallGuid.Equals(this.pluginGuid));
+            PluginLocalizDisplayModel update = this.pluginUpdates.AllPluginDisplayList.Find(p => p.PreviousInstallGuid != null && p.PreviousInstallGuid.Equals(this.pluginGuid));
 
             if (update != null)
             {
@@ -76,11 +75,11 @@ namespace BelviLix.Plugins.Updater
             return 0;
         }
 
-        private int DownloadPlugin(BelviLix.PluginManager.PluginManagerWPF.Models.PluginLocalizDisplayModel model)
+        private int DownloadPlugin(PluginLocalizDisplayModel model)
         {
             Downloader downloader = new Downloader();
 
-            if (model.PluginStatus == BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage.PluginStatus.Update)
+            if (model.PluginStatus == SettingsStorage.PluginStatus.Update)
             {
                 var fileDialog = new SaveFileDialog();
                 fileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -108,13 +107,12 @@ namespace BelviLix.Plugins.Updater
 
             if (downloaded.ShowDialog() == DialogResult.OK)
             {
-                if (model.PluginStatus == BelviLix.PluginManager.PluginManagerWPF.Models.SettingsStorage.PluginStatus.Update)
+                if (model.PluginStatus == SettingsStorage.PluginStatus.Update)
                 {
                     var completeFilePath = $"{this.SettingsStorage.PluginInstallPath}\\{model.PluginLocalizInstallPack.FileName}";
                     if (File.Exists(completeFilePath))
                     {
-                        Process.Start("explorer.exe", "/select,\"" +
-                                                  $"{this.SettingsStorage.PluginInstallPath}\\{model.PluginLocalizInstallPack.FileName}\"");
+                        Process.Start("explorer.exe", $"/select,\"{completeFilePath}\"");
                     }
 
                     return 1;
