@@ -14,7 +14,7 @@ namespace PluginUpdater
         /// args           1 = plugin name
         /// args           2 = plugin guid
         /// args(optional) 3 = culture info
-        /// args(optional) 4 = path to plcal drive, for installing
+        /// args(optional) 4 = path to local drive, for installing
         /// </summary>
         /// <param name="args"></param>
         [STAThread]
@@ -59,7 +59,7 @@ namespace PluginUpdater
                     isExe = true;
                 }
 
-                if (!platform.ToLower().Equals("mcaca") && !platform.ToLower().Equals("mcrev") && !platform.ToLower().Equals("exe"))
+                if (!platform.Equals("mcaca") && !platform.Equals("mcrev") && !platform.Equals("exe"))
                 {
                     MessageBox.Show("Only AutoCAD/Revit platform or separate executable are currently supported");
                     return -11;
