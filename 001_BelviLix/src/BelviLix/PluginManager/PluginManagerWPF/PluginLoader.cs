@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using BelviLix.PluginManager.PluginManagerLib;
 using BelviLix.PluginManager.PluginManagerWPF.Models;
 using System.IO;
 using System;
@@ -39,19 +40,19 @@ namespace BelviLix.PluginManager.PluginManagerWPF
                     throw new FileNotFoundException();
                 }
 
-                var proc = new ProcessStartInfo();
+                var startInfo = new ProcessStartInfo();
 
                 if (Path.GetExtension(cadPluginPath).ToLower() == ".exe")
                 {
-                    proc.FileName = cadPluginPath;
+                    startInfo.FileName = cadPluginPath;
                 }
                 else
                 {
-                    proc.FileName = "msiexec.exe";
-                    proc.Arguments = "/i \"" + cadPluginPath + "\"";
+                    startInfo.FileName = "msiexec.exe";
+                    startInfo.Arguments = "/i \"" + cadPluginPath + "\"";
                 }
 
-                using (var process = Process.Start(proc))
+                using (var process = Process.Start(startInfo))
                 {
                     process.WaitForExit(240000);
 
@@ -61,11 +62,11 @@ namespace BelviLix.PluginManager.PluginManagerWPF
                         {
                             errorCodes = SettingsStorage.ErrorCodes.ERROR_FAULT;
 
-                            if (process.ExitCode == 1602)
+                            if (process.ExitCode == (int)SettingsStorage.ErrorCodes.ERROR_INSTALL_USEREXIT)
                             {
                                 errorCodes = SettingsStorage.ErrorCodes.ERROR_INSTALL_USEREXIT;
                             }
-                            else if (process.ExitCode == 3010)
+                            else if (process.ExitCode == (int)SettingsStorage.ErrorCodes.ERROR_SUCCESS_REBOOT_REQUIRED)
                             {
                                 errorCodes = SettingsStorage.ErrorCodes.ERROR_SUCCESS_REBOOT_REQUIRED;
                             }
@@ -112,11 +113,11 @@ namespace BelviLix.PluginManager.PluginManagerWPF
 
             if (Path.GetExtension(pluginPath).ToLower() == ".zip")
             {
-                string tempPath = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString();
+                string tempPath = Path.GetTempPath() + Guid.NewGuid();
 
-                if (!System.IO.Directory.Exists(tempPath))
+                if (!Directory.Exists(tempPath))
                 {
-                    System.IO.Directory.CreateDirectory(tempPath);
+                    Directory.CreateDirectory(tempPath);
                 }
 
                 Shell32.Shell shell =
@@ -132,16 +133,13 @@ namespace BelviLix.PluginManager.PluginManagerWPF
 
                 // The shell copies in the background: wait until every item stands whole in the directory
                 while (destinationFolder.Items().Cast<object>().Count() < sourceFile.Items().Cast<object>().Count()
-                    || new DirectoryInfo(tempPath).GetFiles().Any(BelviLix.PluginManager.PluginManagerLib.Utility.IsFileLocked))
+                    || new DirectoryInfo(tempPath).GetFiles().Any(Utility.IsFileLocked))
                 {
                     System.Threading.Thread.Sleep(100);
                 }
 
                 // Remove whitespaces from the file names in the directory
-                DirectoryInfo di = new DirectoryInfo(tempPath);
-                FileInfo[] lstFiles = di.GetFiles();
-
-                foreach (var file in lstFiles)
+                foreach (var file in new DirectoryInfo(tempPath).GetFiles())
                 {
                     File.Move(file.FullName, Path.Combine(file.DirectoryName, file.Name.Replace(" ", "_")));
                 }
