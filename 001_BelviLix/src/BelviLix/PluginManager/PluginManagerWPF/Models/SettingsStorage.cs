@@ -253,8 +253,7 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
         {
             get
             {
-                var readObject = this.ReadRegistryObject(SubKeyRoot, KeySourceServer);
-                return readObject;
+                return this.ReadRegistryObject(SubKeyRoot, KeySourceServer);
             }
 
             set
@@ -267,7 +266,7 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
         {
             get
             {
-                return $"{SubKeyRoot}{"\\"}{this.PlatformType}{"\\Diciplines"}";
+                return $"{SubKeyRoot}\\{this.PlatformType}\\Diciplines";
             }
         }
 
@@ -279,18 +278,16 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
         /// <returns></returns>
         public string ReadRegistryObject(string subKey, string keyName)
         {
-            var r1 = this.baseRegistryKey;
-            var r2 = r1.OpenSubKey(subKey);
+            var key = this.baseRegistryKey.OpenSubKey(subKey);
 
-            if (r2 == null)
+            if (key == null)
             {
                 return null;
             }
 
             try
             {
-                var value = (string)r2.GetValue(keyName);
-                return value;
+                return (string)key.GetValue(keyName);
             }
             catch (Exception)
             {
@@ -298,7 +295,7 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
             }
             finally
             {
-                r2.Close();
+                key.Close();
             }
         }
 
@@ -313,10 +310,9 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
         {
             try
             {
-                var r1 = this.baseRegistryKey;
-                using (var r2 = r1.CreateSubKey(subKey))
+                using (var key = this.baseRegistryKey.CreateSubKey(subKey))
                 {
-                    r2.SetValue(keyName, value);
+                    key.SetValue(keyName, value);
                 }
                 return true;
             }
