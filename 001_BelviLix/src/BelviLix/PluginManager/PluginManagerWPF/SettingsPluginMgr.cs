@@ -5,9 +5,9 @@ namespace BelviLix.PluginManager.PluginManagerWPF
 {
     public class SettingsPluginMgr
     {
-        public static Models.SettingsStorage.Platform Platform { get; set; }
+        public static SettingsStorage.Platform Platform { get; set; }
 
-        public static Models.SettingsStorage.Issue Issue { get; set; }
+        public static SettingsStorage.Issue Issue { get; set; }
 
         public static string PlatformVersion { get; set; }
 

@@ -47,10 +47,10 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
                 var BelviLixVersion = SettingsPluginMgr.BelviLixVersion;
                 var PlatformVersion = SettingsPluginMgr.PlatformVersion;
                 if (!String.IsNullOrEmpty(BelviLixVersion))
-                    installPackComparePlugins.SelectedProgramVersion = BelviLix.PluginManager.PluginManagerLib.McRev.GetVersion(BelviLixVersion, PlatformVersion);
+                    installPackComparePlugins.SelectedProgramVersion = McRev.GetVersion(BelviLixVersion, PlatformVersion);
             }
             else
-                installPackComparePlugins.SelectedProgramVersion = BelviLix.PluginManager.PluginManagerLib.McAca.GetVersion();
+                installPackComparePlugins.SelectedProgramVersion = McAca.GetVersion();
             installPackComparePlugins.Disciplines = settingsStorage.UsedDisciplines();
 
             try
@@ -63,10 +63,10 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
 
                 pluginAvailableList = installPackComparePlugins.AvailablePlugins;
 
-                List<InstallPack> pluginsAvailableCopy = new List<InstallPack>(pluginAvailableList);
-                if (pluginsAvailableCopy.Count > 0)
-                    pluginsAvailableCopy.Sort((x, y) => y.Date.CompareTo(x.Date));
-                pluginAvailableList = pluginsAvailableCopy;
+                List<InstallPack> pluginsCopy = new List<InstallPack>(pluginAvailableList);
+                if (pluginsCopy.Count > 0)
+                    pluginsCopy.Sort((x, y) => y.Date.CompareTo(x.Date));
+                pluginAvailableList = pluginsCopy;
                 foreach (InstallPack installPack in pluginAvailableList)
                 {
                     PluginLocalizDisplayModel plugin = new PluginLocalizDisplayModel();
@@ -87,11 +87,11 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
                 #region Update Plugins
 
                 pluginUpdateList = installPackComparePlugins.UpdatedPlugins;
-                pluginsAvailableCopy.Clear();
-                pluginsAvailableCopy = new List<InstallPack>(pluginUpdateList);
-                if (pluginsAvailableCopy.Count > 0)
-                    pluginsAvailableCopy.Sort((x, y) => y.Date.CompareTo(x.Date));
-                pluginUpdateList = pluginsAvailableCopy;
+                pluginsCopy.Clear();
+                pluginsCopy = new List<InstallPack>(pluginUpdateList);
+                if (pluginsCopy.Count > 0)
+                    pluginsCopy.Sort((x, y) => y.Date.CompareTo(x.Date));
+                pluginUpdateList = pluginsCopy;
                 foreach (InstallPack installPack in pluginUpdateList)
                 {
                     PluginLocalizDisplayModel plugin = new PluginLocalizDisplayModel();
@@ -113,11 +113,11 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
                 #region Installed Plugins
 
                 pluginInstalledList = installPackComparePlugins.InstalledPlugins;
-                pluginsAvailableCopy.Clear();
-                pluginsAvailableCopy = new List<InstallPack>(pluginInstalledList);
-                if (pluginsAvailableCopy.Count > 0)
-                    pluginsAvailableCopy.Sort((x, y) => y.Date.CompareTo(x.Date));
-                pluginInstalledList = pluginsAvailableCopy;
+                pluginsCopy.Clear();
+                pluginsCopy = new List<InstallPack>(pluginInstalledList);
+                if (pluginsCopy.Count > 0)
+                    pluginsCopy.Sort((x, y) => y.Date.CompareTo(x.Date));
+                pluginInstalledList = pluginsCopy;
                 foreach (InstallPack installPack in pluginInstalledList)
                 {
                     PluginLocalizDisplayModel plugin = new PluginLocalizDisplayModel();
@@ -143,8 +143,7 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
 
         private Location GetLocation(string sourceServer)
         {
-            Location location = null;
-            location = locationReader.GetLocation(sourceServer);
+            Location location = locationReader.GetLocation(sourceServer);
             if (location == null)
             {
                 List<string> keys = locationReader.GetLocations();
