@@ -30,7 +30,7 @@ namespace Brarania.AddinApplication
         /// <summary>
         /// viewmodel for the hood tab
         /// </summary>
-        public Application.ViewModels.HoodViewModel HoodVM
+        public HoodViewModel HoodVM
         {
             get
             {
@@ -109,7 +109,7 @@ namespace Brarania.AddinApplication
 
 
         /// <summary>
-        /// Returns the currently active instnace of the palette
+        /// Returns the currently active instance of the palette
         /// </summary>
         /// <returns></returns>
         public static PaletteSet Get()
@@ -214,7 +214,7 @@ namespace Brarania.AddinApplication
                 // Maps the enum to the built tab order. A non-staff set has Count 1, so Import (6)
                 // exceeds it and becomes index 0. A staff set has Count 7, so every value passes
                 // unchanged.
-                paletteSet.Activate((int)((int)index > paletteSet.Count ? (Tabs)paletteSet.Count - 1 : index));
+                paletteSet.Activate((int)index > paletteSet.Count ? paletteSet.Count - 1 : (int)index);
                 // Focus returns to the drawing after activation.
                 paletteSet.KeepFocus = false;
                 return true;

@@ -57,7 +57,7 @@ namespace BelviLix.Plugins.AutoCAD
                 Autodesk.Windows.RibbonButton commandButton = parameter as Autodesk.Windows.RibbonButton;
                 // The trailing space acts as Enter so the command runs immediately. The string is
                 // queued on the active document, which is activated, and is not echoed.
-                acDoc.SendStringToExecute((commandButton as Autodesk.Windows.RibbonCommandItem).CommandParameter + " ", true, false, false);
+                acDoc.SendStringToExecute(commandButton.CommandParameter + " ", true, false, false);
             }
 
         }
