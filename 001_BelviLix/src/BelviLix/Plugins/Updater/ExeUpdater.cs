@@ -121,7 +121,7 @@ namespace BelviLix.Plugins.Updater
                     else
                     {
                         if (Directory.Exists(downloadPath))
-                            Process.Start("explorer.exe", "/select," + String.Format("\"{0}\"", downloader.FilePath));
+                            Process.Start("explorer.exe", String.Format("/select,\"{0}\"", downloader.FilePath));
                     }
                 }
             };
@@ -155,7 +155,7 @@ namespace BelviLix.Plugins.Updater
 
         private void CloseExeFolder()
         {
-            ShellWindows shellWindows = new SHDocVw.ShellWindows();
+            ShellWindows shellWindows = new ShellWindows();
             foreach (InternetExplorer ie in shellWindows)
             {
                 var filename = Path.GetFileNameWithoutExtension(ie.FullName).ToLower();
