@@ -44,10 +44,8 @@ namespace BelviLix.PluginManager.PluginManagerWPF.Models
             installPackComparePlugins.SelectedProgram = locationReader.Program;
             if (locationReader.Program == "mcrev")
             {
-                var BelviLixVersion = SettingsPluginMgr.BelviLixVersion;
-                var PlatformVersion = SettingsPluginMgr.PlatformVersion;
-                if (!String.IsNullOrEmpty(BelviLixVersion))
-                    installPackComparePlugins.SelectedProgramVersion = McRev.GetVersion(BelviLixVersion, PlatformVersion);
+                if (!String.IsNullOrEmpty(SettingsPluginMgr.BelviLixVersion))
+                    installPackComparePlugins.SelectedProgramVersion = McRev.GetVersion(SettingsPluginMgr.BelviLixVersion, SettingsPluginMgr.PlatformVersion);
             }
             else
                 installPackComparePlugins.SelectedProgramVersion = McAca.GetVersion();
