@@ -132,7 +132,8 @@ namespace BelviLix.PluginManager.PluginManagerWPF
                 }
 
                 // The shell copies in the background: wait until every item stands whole in the directory
-                while (destinationFolder.Items().Cast<object>().Count() < sourceFile.Items().Cast<object>().Count()
+                var itemCount = sourceFile.Items().Cast<object>().Count();
+                while (destinationFolder.Items().Cast<object>().Count() < itemCount
                     || new DirectoryInfo(tempPath).GetFiles().Any(Utility.IsFileLocked))
                 {
                     System.Threading.Thread.Sleep(100);
